@@ -95,6 +95,7 @@ public class GameManager : MSingleton<GameManager> {
     /// Start
     /// </summary>
     private void Start() {
+        ApplyRandomColor();
         // 1st run init 
         if (PlayerPrefs.GetInt("_pro", 0) == 1) {
             // Pro status is restored from the "_pro" key written in OnPurchaseDone.

@@ -1,0 +1,6 @@
+namespace PribeNex
+{
+    public class AchievementProxyData
+    {
+    }
+}

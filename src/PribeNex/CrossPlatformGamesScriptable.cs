@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace PribeNex
+{
+    public class CrossPlatformGamesScriptable : ScriptableObject
+    {
+        public List<MoreGamesEntry> gamesEntries = new List<MoreGamesEntry>();
+    }
+}

@@ -1,0 +1,8 @@
+namespace PribeNex
+{
+    public enum ImpactFeedback
+    {
+        Light,
+        Medium
+    }
+}

@@ -1,0 +1,7 @@
+namespace PribeNex
+{
+    public enum MT_AdProvider
+    {
+        UnityAds
+    }
+}

@@ -1,0 +1,8 @@
+namespace PribeNex
+{
+    public enum NotificationFeedback
+    {
+        Success,
+        Error
+    }
+}

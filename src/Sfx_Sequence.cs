@@ -1,0 +1,4 @@
+public enum Sfx_Sequence
+{
+    Lava
+}

@@ -1,0 +1,8 @@
+public enum Sfx_Single
+{
+    HitGround,
+    BreakBlock,
+    Burned,
+    GameOver,
+    Run
+}

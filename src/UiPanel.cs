@@ -1,0 +1,6 @@
+public enum UiPanel
+{
+    Intro,
+    Menu,
+    Game
+}
