@@ -30,6 +30,7 @@ public abstract class GameTest : IDisposable
         UnityEngine.Random.InitState(seed);
         PlayerPrefs.path = prefs;
         Block.princessCount = 0;
+        Block.initialDirection = -1;
         Scene.Build();
         Engine.Load();
     }
@@ -40,6 +41,16 @@ public abstract class GameTest : IDisposable
         foreach (var command in commands)
             Program.Command(command);
         return Program.Screen();
+    }
+
+    protected static State_Game Game => GameManager.Instance.GetComponent<State_Game>();
+
+    /// <summary>A landed block at (x, y), made from a piece's sub-block.</summary>
+    protected static SubBlock Place(int x, int y)
+    {
+        var block = UnityEngine.Object.Instantiate(Game.availableBlocks[0].subBlocks[0], new Vector3(x, y), Quaternion.identity);
+        block.SetAsStatic();
+        return block;
     }
 
     public void Dispose()
