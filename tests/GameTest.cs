@@ -45,10 +45,11 @@ public abstract class GameTest : IDisposable
 
     protected static State_Game Game => GameManager.Instance.GetComponent<State_Game>();
 
-    /// <summary>A landed block at (x, y), made from a piece's sub-block.</summary>
+    /// <summary>A landed block at (x, y) in the level, made from a piece's sub-block.</summary>
     protected static SubBlock Place(int x, int y)
     {
         var block = UnityEngine.Object.Instantiate(Game.availableBlocks[0].subBlocks[0], new Vector3(x, y), Quaternion.identity);
+        block.transform.SetParent(Game.levelContainer);
         block.SetAsStatic();
         return block;
     }
