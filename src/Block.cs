@@ -11,8 +11,8 @@ using PribeNex;
 public class Block : MonoBehaviour
 {
     /// <summary>
-    /// Static and only incremented, so once a princess spawns no other does while it stays above
-    /// zero.
+    /// Static: the princesses in play. One appears only while it is zero, and it goes back down when
+    /// she leaves play (rescued, burned, or cleared with the level).
     /// </summary>
     public static int princessCount = 0;
     public bool isActive;

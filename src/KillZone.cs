@@ -20,6 +20,7 @@ public class KillZone : MonoBehaviour
             bFx.transform.position = other.transform.position - Vector3.up;
             MSingleton<SoundManager>.Instance.PlaySingleSfx(Sfx_Single.Burned);
             bFx.Play();
+            Block.princessCount--;
             Destroy(other.gameObject, 1);
 
         }

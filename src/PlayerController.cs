@@ -200,6 +200,7 @@ public class PlayerController : MSingleton<PlayerController>
     {
         if (other.tag == "Princess")
         {
+            Block.princessCount--;
             ui.SetPrincessAmount(++_princessAmount);
             Instantiate(scoreFxPrefab, transform.position + Vector3.up, Quaternion.identity).Init("+1");
             MSingleton<GameManager>.Instance.SetPrinceText(rescueText);

@@ -98,6 +98,8 @@ public class State_Game : FsmBaseState
         {
             if (block.position.y >= MSingleton<PlayerController>.Instance.maxYPosition)
             {
+                if (block.tag == "Princess")
+                    Block.princessCount--;
                 Destroy(block.gameObject);
             }
         }
@@ -205,6 +207,7 @@ public class State_Game : FsmBaseState
         {
             Destroy(block.gameObject);
         }
+        Block.princessCount = 0;
         MSingleton<PogressionManager>.Instance.ResetProgression();
 
         // Skins of static blocks are refreshed two frames later, after the level blocks are really
