@@ -27,7 +27,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public override bool Equals(object other) => ReferenceEquals(this, other);
         public override int GetHashCode() => id;
-        public override string ToString() => name;
 
         public static void Destroy(Object obj, float t = 0) => Engine.Destroy(obj, t);
         public static T Instantiate<T>(T original) where T : Object => Engine.Clone(original, null, null);

@@ -8,9 +8,9 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum KeyCode { Escape = 27 }
+    public enum KeyCode { Escape }
 
-    public enum RuntimePlatform { Android = 11, IPhonePlayer = 8 }
+    public enum RuntimePlatform { Android, IPhonePlayer }
 
     public static class Time
     {

@@ -38,12 +38,13 @@ public class PauseAndLeaveTests : GameTest
         Assert.Empty(Game.levelContainer.Cast<Transform>());
         Assert.Equal(-4, Game.cameraPlatform.position.y);
 
+        int Ads() => Regex.Matches(output.ToString(), "ad: video watched").Count;
         var interstitials = new List<int>();
         for (int back = 2; back <= 16; back++)
         {
-            int ads = Regex.Matches(output.ToString(), "ad: video watched").Count;
+            int ads = Ads();
             screen = Run("press UiPanel_Menu.OnButtonStartNewGame", "press UiPanel_Game.OnButtonCancel", "wait 0.5");
-            if (Regex.Matches(output.ToString(), "ad: video watched").Count > ads)
+            if (Ads() > ads)
                 interstitials.Add(back);
             Assert.Equal(back == 15, screen.Contains("popup: RateUs_Popup"));
             Assert.Empty(Object.FindObjectsOfType<WaitingScreen>());
