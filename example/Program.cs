@@ -132,5 +132,5 @@ public static class Program
         return text.ToString();
     }
 
-    static int Cell(float position) => (int)Math.Floor(position + 0.5f);
+    public static int Cell(float position) => (int)Math.Floor(position + 0.5f);
 }

@@ -34,8 +34,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             Engine.Clone(original, null, position);
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
-        public static T[] FindObjectsOfType<T>() where T : Object =>
-            Engine.Live().SelectMany(o => o.components).OfType<T>().ToArray();
+        public static T[] FindObjectsOfType<T>() where T : Object => Engine.Components<T>().ToArray();
     }
 
     public sealed class GameObject : Object

@@ -90,7 +90,7 @@ public class RunTests : GameTest
             {
                 Engine.Frame();
                 var p = PlayerController.Instance.transform.position;
-                var cell = ((int)System.Math.Floor(p.x + 0.5f), (int)System.Math.Floor(p.y + 0.5f));
+                var cell = (Program.Cell(p.x), Program.Cell(p.y));
                 if (path.Count == 0 || path[^1] != cell)
                     path.Add(cell);
             }
