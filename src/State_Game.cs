@@ -255,7 +255,7 @@ public class State_Game : FsmBaseState
 
         // While active, the camera platform rises at the progression speed; the target one unit up
         // bounds each frame's step.
-        cameraPlatform.position = Vector3.MoveTowards(cameraPlatform.position, cameraPlatform.position + Vector3.up, MSingleton<PogressionManager>.Instance.currentCameraPlatformSpeed * Time.fixedDeltaTime);
+        cameraPlatform.position = Vector3.MoveTowards(cameraPlatform.position, cameraPlatform.position + Vector3.up, MSingleton<PogressionManager>.Instance.currentCameraPlatformSpeed * Time.deltaTime);
     }
 
     private void OnDestroy()

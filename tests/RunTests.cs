@@ -19,6 +19,11 @@ public class RunTests : GameTest
         Assert.True(Game.lavaPivot.position.y > -7);
         Assert.Contains("=", screen);
 
+        // The camera rises at the progression speed in units a second, whatever the frame rate.
+        var (y, speed) = (Game.cameraPlatform.position.y, PogressionManager.Instance.currentCameraPlatformSpeed);
+        Run("wait 4");
+        Assert.Equal(y + 4 * (speed + PogressionManager.Instance.currentCameraPlatformSpeed) / 2, Game.cameraPlatform.position.y, 0.01f);
+
         // A piece that sinks below the lava is discarded and the next one comes.
         var piece = Object.FindObjectOfType<Block>();
         Game.cameraPlatform.localPosition = new Vector3(0, 10, 0);

@@ -78,6 +78,7 @@ namespace PribeNex
             // Both counters rise on every call, and an ad needs both at 2 or more. Calls 1 and 2
             // give 1/1, then 2/2; the ad is shown and the counters are stored as 2/0, so the next
             // ad comes two calls later.
+            var shown = false;
             var localRuns = PlayerPrefs.GetInt("localRuns", 0);
             var totalRuns = PlayerPrefs.GetInt("totalRuns", 0);
             totalRuns++;
@@ -85,6 +86,7 @@ namespace PribeNex
 
             if (_destroyWaitingScreen != null)
                 _destroyWaitingScreen();
+            _destroyWaitingScreen = null;
                 
             if (totalRuns >= 2 && localRuns >= 2 && HasInterstitial ())
             {
@@ -94,18 +96,20 @@ namespace PribeNex
                 localRuns = 0;
                 _destroyWaitingScreen = PopupManager.Instance.CreateWaitingPopup(waitingScreenText, true);
                 ShowInterstitial(OnAdDone);
+                shown = true;
             }
 
             PlayerPrefs.SetInt("localRuns", localRuns);
             PlayerPrefs.SetInt("totalRuns", totalRuns);
 
-            return false;
+            return shown;
         }
 
         private void OnAdDone(bool success)
         {
             if (_destroyWaitingScreen != null)
                 _destroyWaitingScreen();
+            _destroyWaitingScreen = null;
         }
 
         private bool HasInterstitial()
