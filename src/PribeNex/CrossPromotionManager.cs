@@ -21,13 +21,13 @@ namespace PribeNex
                 // out.
                 if (Application.platform == RuntimePlatform.Android)
                 {
-                    if (!String.IsNullOrEmpty(gameData.playstoreUrl) && gameData.bundleID != "com.CallaFen.LavaUp")
+                    if (!String.IsNullOrEmpty(gameData.playstoreUrl) && gameData.bundleID != MT_Settings.GAME_BUNDLE_ID)
                         availableGamesData.Add(gameData);
 
                 }else
                 {
 
-                    if (!String.IsNullOrEmpty(gameData.iosUrl) && gameData.bundleID != "com.CallaFen.LavaUp")
+                    if (!String.IsNullOrEmpty(gameData.iosUrl) && gameData.bundleID != MT_Settings.GAME_BUNDLE_ID)
                         availableGamesData.Add(gameData);
 
                 }
