@@ -88,11 +88,11 @@ namespace PribeNex
                 _destroyWaitingScreen();
             _destroyWaitingScreen = null;
                 
-            if (totalRuns >= 2 && localRuns >= 2 && HasInterstitial ())
+            if (totalRuns >= MT_Settings.ADS_NUMBER_OF_FREE_SESSIONS && localRuns >= MT_Settings.ADS_SHOW_EVERY_X_RUN && HasInterstitial ())
             {
                 // Pinning totalRuns at 2 keeps the first-run gate passed while localRuns restarts
                 // the gap.
-                totalRuns = 2;
+                totalRuns = MT_Settings.ADS_NUMBER_OF_FREE_SESSIONS;
                 localRuns = 0;
                 _destroyWaitingScreen = PopupManager.Instance.CreateWaitingPopup(waitingScreenText, true);
                 ShowInterstitial(OnAdDone);
