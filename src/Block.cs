@@ -103,8 +103,8 @@ public class Block : MonoBehaviour
 
             // Snap on drop: more than half a unit from the target falls back one cell against the
             // direction. Moving right from x=2 toward 3 and swiped at 2.3, it lands at x=2.
-            float f = Vector3.Distance(transform.localPosition, currentLocalTarget);
-            if (f > 0.5f)
+            float distance = Vector3.Distance(transform.localPosition, currentLocalTarget);
+            if (distance > 0.5f)
             {
                 transform.localPosition = currentLocalTarget - new Vector3(currentDirection, 0, 0);
             }
